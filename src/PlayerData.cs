@@ -1,0 +1,13 @@
+/// <summary>
+/// Progress in the locations menu; MenuManager loads and saves it, LevelsMax is set in the scene.
+/// </summary>
+[System.Serializable]
+public class PlayerData
+{
+    public int[] LevelsCurrent;
+    public int[] LevelsEnded;
+    public int[] LevelsMax;
+    public int Score;
+    public int GAMEMODE;
+    public int Location;
+}
