@@ -509,7 +509,7 @@ public class tgGame : MonoBehaviour
         PlayerPrefs.SetInt("levelStars" + PlayerPrefs.GetInt("levelCurrent").ToString(), stars);
 
         // если уровень не последний proceed button is show
-        if (PlayerPrefs.GetInt("levelCurrent") <= levelMax) 
+        if (PlayerPrefs.GetInt("levelCurrent") < levelMax) 
         { 
            nextlvl.gameObject.SetActive(true); 
         }
