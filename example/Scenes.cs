@@ -150,6 +150,7 @@ public static class Scenes
         tm.tournamentCurrentLevelMark = Add<RectTransform>("currentMark", tm.transform);
         tm.buttStartNew = Add<Button>("btnStartNew", tm.transform);
         tm.buttContinue = Add<Button>("btnContinue", tm.transform);
+        tm.buttContinue.interactable = false;
         tm.areYouSure = Hidden("popupAreYouSure", tm.transform);
         tm.areYouSure1 = Hidden("popupAreYouSure1", tm.transform);
         tm.youWinTournament = Hidden("popupYouWinTournament", tm.transform);
