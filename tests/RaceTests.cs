@@ -249,16 +249,19 @@ public class RaceTests
         pSpawns spawns = Game.Find<pSpawns>();
         pSpawn spawner = Game.Find<pSpawn>();
         Transform player = Game.Find<CheckpointReached>().transform;
+        // The scene's first frame may already have spawned at the start.
+        int spawned = spawner.Col;
         foreach (float z in new[] { -400f, 20f })
         {
             player.position = new Vector3(0, 12, z);
             Game.Frames(50, 1);
         }
+        Assert.Equal(spawned, spawner.Col);
         Assert.Equal(0, spawns.ColFromOthers);
         player.position = new Vector3(0, 12, -40);
-        for (int i = 0; i < 1000 && spawner.Col == 0; i++) Game.Frames(1, 1);
+        for (int i = 0; i < 1000 && spawner.Col == spawned; i++) Game.Frames(1, 1);
         Game.Frames(4, 1);
-        Assert.Equal(1, spawner.Col);
+        Assert.Equal(spawned + 1, spawner.Col);
         for (int i = 0; i < 1000 && spawns.ColFromOthers < spawns.maxCol; i++) Game.Frames(1, 1);
         Game.Frames(50, 1);
         DestroyRagdoll[] zombies = Object.FindObjectsOfType<DestroyRagdoll>();
