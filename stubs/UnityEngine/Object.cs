@@ -80,7 +80,7 @@ namespace UnityEngine
                 if (!go.activeInHierarchy) continue;
                 foreach (Component c in go.components)
                 {
-                    if (c is T t && !c.destroyed) found.Add(t);
+                    if (c is T t) found.Add(t);
                 }
             }
             return found.ToArray();
