@@ -135,8 +135,10 @@ public class CheckpointReached : MonoBehaviour
     {
         if (collider.gameObject.tag == "Water") {
 
-        transform.position = Targets[currentCheckpoint-1].position;
-        transform.rotation = Targets[currentCheckpoint - 1].rotation;
+        // At checkpoint 0 the last one passed is the finish, the last target.
+        int last = (currentCheckpoint + Targets.Length - 1) % Targets.Length;
+        transform.position = Targets[last].position;
+        transform.rotation = Targets[last].rotation;
           GameObject.Find("CanvasGame").GetComponent<AwakeInst>().OnOfCar();
         }
     }
@@ -178,6 +180,7 @@ public class CheckpointReached : MonoBehaviour
 
                 }
 
+                YourPlace = YouFuckingPlace + 1;
                 CalculateVictoryStuff();
             }
         }

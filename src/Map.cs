@@ -94,6 +94,7 @@ public class Map : MonoBehaviour
 		{
 			if (objectsOnTheMap [i].WorldGO == _worldGO) 
 			{
+				Destroy (objectsOnTheMap [i].MapGO);
 				objectsOnTheMap.RemoveAt (i);
 				// Pushing i past Count ends the loop at the first match, so only one entry per
 				// world object is removed.

@@ -105,17 +105,18 @@ public class TrainSelect : MonoBehaviour
     }
 
     /// <summary>
-    /// Despite the name, this reads saved values into Global.ships; keys 0 to 3 map to boom,
-    /// damage, range and bullettime.
+    /// Despite the name, this reads saved values into Global.ships; keys 0 to 4 map to health,
+    /// speed, rotationspeed, canon and range, as firstload seeds them.
     /// </summary>
     public void SaveLocalData()
     {
         for (int i = 0; i < Global.ships.Length; i++)
         {
-            Global.ships[i].boom = PlayerPrefs.GetFloat("Svalue" + i + "0", 0);
-            Global.ships[i].damage = PlayerPrefs.GetFloat("Svalue" + i + "1", 0);
-            Global.ships[i].range = PlayerPrefs.GetFloat("Svalue" + i + "2", 0);
-            Global.ships[i].bullettime = PlayerPrefs.GetFloat("Svalue" + i + "3", 0);
+            Global.ships[i].health = PlayerPrefs.GetFloat("Svalue" + i + "0", 0);
+            Global.ships[i].speed = PlayerPrefs.GetFloat("Svalue" + i + "1", 0);
+            Global.ships[i].rotationspeed = PlayerPrefs.GetFloat("Svalue" + i + "2", 0);
+            Global.ships[i].canon = (int)PlayerPrefs.GetFloat("Svalue" + i + "3", 0);
+            Global.ships[i].range = PlayerPrefs.GetFloat("Svalue" + i + "4", 0);
         }
     }
 

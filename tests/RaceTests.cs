@@ -80,6 +80,10 @@ public class RaceTests
         Assert.Equal("Laps 2/2", car.lapsLabel.text);
         Vector3 toNext = Checkpoint(1).position - car.strelka.transform.position;
         Assert.True(Vector3.Distance(car.strelka.transform.forward * toNext.magnitude, toNext) < 0.01f);
+        foreach (int i in new[] { 1, 2 }) Scenes.Pass(car.gameObject, Checkpoint(i));
+        car.AIOLOLOS[0].laps = 2;
+        Scenes.Pass(car.gameObject, Checkpoint(3));
+        Assert.Equal("Third Place!", car.WinOrLoseText.text);
     }
 
     [Fact]
@@ -116,6 +120,8 @@ public class RaceTests
         Game.StartLevel(1);
         CheckpointReached car = Game.Find<CheckpointReached>();
         RCCCarControllerV2 rcc = car.GetComponent<RCCCarControllerV2>();
+        car.gameObject.SendMessage("OnCollisionEnter", new Collision { gameObject = Game.Obj("Water") });
+        Assert.Equal(Checkpoint(3).position, car.transform.position);
         Scenes.Pass(car.gameObject, Checkpoint(0));
         Scenes.Pass(car.gameObject, Checkpoint(1));
         car.transform.position = new Vector3(50, 12, 50);

@@ -52,7 +52,7 @@ public class ShopTests
         Assert.True(shop.Play.activeSelf);
         Assert.True(shop.buttonPrev.activeSelf);
         shop.SaveLocalData();
-        Assert.Equal(3f, Global.ships[1].damage);
+        Assert.Equal(3f, Global.ships[1].speed);
     }
 
     [Fact]
