@@ -6,7 +6,7 @@ using UnityEngine;
 /// </summary>
 public class AwakeInst : MonoBehaviour
 {
-    public static AwakeInst Insatnce;
+    public static AwakeInst Instance;
 
     public GameObject[] Cars;
     public RCCCarControllerV2[] CarsRCC;
@@ -15,7 +15,7 @@ public class AwakeInst : MonoBehaviour
 
     void Awake()
     {
-        Insatnce = this;
+        Instance = this;
         for (int i = 0; i < Cars.Length; i++)
         {
             Cars[i].SetActive(i == Global.TrainSelect);

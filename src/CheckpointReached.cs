@@ -69,8 +69,8 @@ public class CheckpointReached : MonoBehaviour
                 outofcar = false;
                 cams[0].gameObject.SetActive(true);
                 cams[1].gameObject.SetActive(false);
-                (AwakeInst.Insatnce.CarsRCC[Global.TrainSelect]).enabled = true;
-                AwakeInst.Insatnce.CarsRCC[Global.TrainSelect].rigid.drag = 0.0f;
+                (AwakeInst.Instance.CarsRCC[Global.TrainSelect]).enabled = true;
+                AwakeInst.Instance.CarsRCC[Global.TrainSelect].rigid.drag = 0.0f;
             }
         }
     }

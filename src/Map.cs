@@ -106,7 +106,7 @@ public class Map : MonoBehaviour
 	void Start()
 	{
 		// Start runs before the first Update, so Player is set before Update reads it.
-		Player = AwakeInst.Insatnce.Cars[Global.TrainSelect].transform;
+		Player = AwakeInst.Instance.Cars[Global.TrainSelect].transform;
 		//добавление  метки финиша 
 		AddNew (GameObject.Find ("finish"), finishSprite);
 	}
