@@ -69,7 +69,7 @@ public class CheckpointReached : MonoBehaviour
                 outofcar = false;
                 cams[0].gameObject.SetActive(true);
                 cams[1].gameObject.SetActive(false);
-                (AwakeInst.Instance.CarsRCC[Global.TrainSelect]).enabled = true;
+                AwakeInst.Instance.CarsRCC[Global.TrainSelect].enabled = true;
                 AwakeInst.Instance.CarsRCC[Global.TrainSelect].rigid.drag = 0.0f;
             }
         }

@@ -72,7 +72,7 @@ public class Map : MonoBehaviour
 		TempObj.WorldTr = _worldGO.transform;
 
 		// динамическое создание метки объекта
-		TempObj.MapGO = Instantiate (objOnMap) as GameObject;
+		TempObj.MapGO = Instantiate (objOnMap);
 
 		// dРасположение Трансформа
 		TempObj.MapTr = TempObj.MapGO.GetComponent<RectTransform>();

@@ -52,7 +52,7 @@ public class pSpawn : MonoBehaviour
 				// frame while t is zero.
 				if (pSpawns.Instance.maxCol > pSpawns.Instance.ColFromOthers && Random.Range (0, 100) < 40 && dst > dst1 && dst < dst2) {
 					float offset = Random.RandomRange(-1.3f, 1.3f);
-					go = Instantiate (pSpawns.Instance.goZombies, transform.position + new Vector3 (offset, 0, offset), Quaternion.identity) as GameObject;
+					go = Instantiate (pSpawns.Instance.goZombies, transform.position + new Vector3 (offset, 0, offset), Quaternion.identity);
 
 					go.transform.LookAt (trpl);
 
