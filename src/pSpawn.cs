@@ -5,7 +5,7 @@ public class pSpawn : MonoBehaviour
 	public bool on = false;
 	public int Col = 0;
 
-	Transform trpl;
+	Transform player;
 
 	pSpawns spwns;
 
@@ -26,7 +26,7 @@ public class pSpawn : MonoBehaviour
 		t = 0;
 		dst1 = 50f;
 		dst2 = 100f;
-		trpl = RCCCarControllerV2.Instance.transform;
+		player = RCCCarControllerV2.Instance.transform;
 
 		Destroy (GetComponent<MeshRenderer> ());
 	}
@@ -36,7 +36,7 @@ public class pSpawn : MonoBehaviour
 		// With the game paused, both the cooldown and spawning stop.
 		if (Time.timeScale != 0f) 
 		{
-			trpl = RCCCarControllerV2.Instance.transform;
+			player = RCCCarControllerV2.Instance.transform;
 			t -= Time.deltaTime;
 			if (t <= 0) {
 				t = 0;
@@ -47,14 +47,14 @@ public class pSpawn : MonoBehaviour
 			if (t == 0) {
 				// Distance is measured to a point 15 units ahead of the player, and a spawn needs
 				// 50 to 100 units.
-				dst = Vector3.Distance (transform.position, ( trpl.position + trpl.forward*15 ));
+				dst = Vector3.Distance (transform.position, ( player.position + player.forward*15 ));
 				// A spawn also needs room under the shared cap and a 40% roll. It retries every
 				// frame while t is zero.
 				if (pSpawns.Instance.maxCol > pSpawns.Instance.ColFromOthers && Random.Range (0, 100) < 40 && dst > dst1 && dst < dst2) {
 					float offset = Random.RandomRange(-1.3f, 1.3f);
 					go = Instantiate (pSpawns.Instance.goZombies, transform.position + new Vector3 (offset, 0, offset), Quaternion.identity);
 
-					go.transform.LookAt (trpl);
+					go.transform.LookAt (player);
 
 					on = false;
 					// Each spawn restarts the cooldown and counts toward both this spawner and the
